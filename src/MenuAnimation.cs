@@ -64,9 +64,11 @@ public class MenuAnimation : MonoBehaviour
                 yield return null;
             }
 
-            //Snap the panel to the target position if it didn't reach due to low FPS
-            panelSecond.offsetMin = new Vector2(currentOffsetPanels, 0);
-            panelSecond.offsetMax = new Vector2(currentOffsetPanels, 0);
+            //Snap the panels to their target positions if they didn't reach due to low FPS
+            panelSecond.offsetMin = new Vector2(targetOffset + Screen.width, 0);
+            panelSecond.offsetMax = new Vector2(targetOffset + Screen.width, 0);
+            panel.offsetMin = new Vector2(targetOffset, 0);
+            panel.offsetMax = new Vector2(targetOffset, 0);
         }
     }
 
@@ -79,7 +81,7 @@ public class MenuAnimation : MonoBehaviour
     }
     public void mainMenuOpen()
     {
-        // Back to the resting offset. The second panel moves right by the same amount.
+        // Back to the resting offset. The second panel moves right with it, to one screen width.
         float targetOffset = 0; //The original left offset
         SlidePanel(targetOffset, mainMenu, optionsMenu, 1); //Execute the SlidePanel function that moves the panel to the right
     }

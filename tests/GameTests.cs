@@ -73,6 +73,13 @@ public class GameTests
         Assert.InRange(menu.mainMenu.offsetMin.x, 0, 65);
         Assert.InRange(menu.optionsMenu.offsetMin.x, 1280, 1345);
         Assert.InRange(menu.soundMenu.offsetMin.x, 1280, 1345);
+
+        One<ResolutionControl>().SetResolution(2); // 800 wide: the slides overshoot, then snap
+        menu.mainMenuClose();
+        Frames(25);
+        menu.mainMenuOpen();
+        Frames(25);
+        Assert.Equal((0f, 800f), (menu.mainMenu.offsetMin.x, menu.optionsMenu.offsetMin.x));
     }
 
     [Fact]
