@@ -21,6 +21,11 @@ public class EnemyAnimations : MonoBehaviour
             animator.SetBool("EnemyRun", true);
             animator.SetBool("EnemyAttack", false);
         }
+        // Once the death clip has played through, the animator stops on its last frame.
+        else if (currentState.IsName("EnemyDeath") && currentState.normalizedTime >= 1f)
+        {
+            animator.enabled = false;
+        }
     }
 
     /// <summary>

@@ -42,13 +42,13 @@ public class EnemyDamage : MonoBehaviour
             IsTouching = true;
         }
 
-        // Runs for every collision, player or not. If the player is at or left of the enemy, the
-        // knockback comes from the right.
-        if (collision.transform.position.x <= transform.position.x)
+        // Runs for every collision, player or not, and takes the side from the player. If the
+        // player is at or left of the enemy, the knockback comes from the right.
+        if (playerController.transform.position.x <= transform.position.x)
         {
             playerController.KnockFromRight = true;
         }
-        else if (collision.transform.position.x > transform.position.x)
+        else if (playerController.transform.position.x > transform.position.x)
         {
             playerController.KnockFromRight = false;
         }
