@@ -50,11 +50,10 @@ public class ResolutionControl : MonoBehaviour
 
     public void SetResolution(int resolutionIndex)
     {
-        // The current fullscreen state is kept, and only the size changes.
-        bool yesOrNo = Screen.fullScreen;
         // The dropdown index matches this list because the options were built from it in the same
         // order.
         Resolution resolution = filteredResolutions[resolutionIndex];
-        Screen.SetResolution(resolution.width, resolution.height, yesOrNo);
+        // The current fullscreen state is kept, and only the size changes.
+        Screen.SetResolution(resolution.width, resolution.height, Screen.fullScreen);
     }
 }
