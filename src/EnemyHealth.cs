@@ -9,12 +9,12 @@ public class EnemyHealth : MonoBehaviour
     public EnemyDamage ed;
     public EnemyVision ev;
     public EnemyAnimations ea;
-    private Rigidbody2D r;
+    private Rigidbody2D body;
 
     void Start()
     {
         health = maxHealth;
-        r = gameObject.GetComponent<Rigidbody2D>();
+        body = gameObject.GetComponent<Rigidbody2D>();
     }
 
     public void TakeDamage(int damage)
@@ -29,7 +29,7 @@ public class EnemyHealth : MonoBehaviour
             ed.enabled = false;
             ev.enabled = false;
             gameObject.GetComponent<BoxCollider2D>().enabled = false; // FOR TURNING OFF THE COLLIDER
-            Destroy(r);
+            Destroy(body);
             ea.Death();
         }
     }
